@@ -1,0 +1,9 @@
+namespace CommonXIAdmission
+{
+    public partial class TransactionStatus
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Label Label1;
+        protected global::System.Web.UI.WebControls.Label Label2;
+    }
+}
