@@ -12,6 +12,8 @@ namespace CommonXIAdmission
 
         protected global::System.Web.UI.WebControls.RegularExpressionValidator RegularExpressionValidator6;
 
+        protected global::System.Web.UI.WebControls.Button btnLogin;
+
         protected global::System.Web.UI.WebControls.Button btnfake;
 
         protected global::System.Web.UI.WebControls.Button btnClosePopup;

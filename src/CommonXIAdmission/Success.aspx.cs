@@ -12,7 +12,7 @@ namespace CommonXIAdmission
         int globalid=0;
         protected void Page_Load(object sender, EventArgs e)
         {
-            int ApplicationId = Convert.ToInt32(Session["ApplicationId"]);
+            int ApplicationId = Convert.ToInt32(Session["ApplicantID"]);
             globalid = ApplicationId;
             string txn_id = Convert.ToString(Session["Atom_txn_Id"]);
             using (SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["LocalSqlServer"].ConnectionString))
