@@ -68,14 +68,23 @@ sealed class TdsServer
                 while (ReadMessage(stream) is (byte type, byte[] payload))
                 {
                     var output = new Output();
-                    switch (type)
+                    try
                     {
-                        case 0x12: output.PreLogin(); break;
-                        case 0x10: output.LoginAck(); break;
-                        case 0x01: Execute(output, Encoding.Unicode.GetString(payload, SkipHeaders(payload), payload.Length - SkipHeaders(payload)), null, false); break;
-                        case 0x03: Rpc(output, payload); break;
-                        case 0x06: output.Done(0xFD, 0x20, 0, 0); break;
-                        default: output.Done(0xFD, 0, 0, 0); break;
+                        switch (type)
+                        {
+                            case 0x12: output.PreLogin(); break;
+                            case 0x10: output.LoginAck(); break;
+                            case 0x01: Execute(output, Encoding.Unicode.GetString(payload, SkipHeaders(payload), payload.Length - SkipHeaders(payload)), null, false); break;
+                            case 0x03: Rpc(output, payload); break;
+                            case 0x06: output.Done(0xFD, 0x20, 0, 0); break;
+                            default: output.Done(0xFD, 0, 0, 0); break;
+                        }
+                    }
+                    catch (Exception ex) when (ex is NotSupportedException || ex is EndOfStreamException)
+                    {
+                        output = new Output();
+                        output.Error(ex.Message);
+                        output.Done(0xFD, 0x02, 0, 0);
                     }
                     output.Send(stream);
                 }
@@ -214,9 +223,9 @@ sealed class TdsServer
                 } while (reader.NextResult());
                 output.Done(done, (ushort)(more | (reader.RecordsAffected >= 0 ? 0x10 : 0)), 0xC5, Math.Max(reader.RecordsAffected, 0));
             }
-            catch (Exception ex) when (ex is SqliteException || ex is FormatException || ex is InvalidCastException || ex is OverflowException || ex is InvalidOperationException)
+            catch (Exception ex)
             {
-                output.Error(ex is SqliteException sqlite ? sqlite.Message : ex.Message);
+                output.Error(ex.Message);
                 output.Done(done, (ushort)(more | 0x02), 0, 0);
             }
         }
