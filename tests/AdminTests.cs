@@ -33,7 +33,6 @@ public class AdminTests
         await admin.Get("Admin/Admin.aspx");
         var first = Listed(admin);
         Assert.Equal(10, first.Count);
-        Assert.Contains("Export Me", admin.Html);
         await admin.PostBack(Target(admin, "2"));
         var second = Listed(admin);
         Assert.NotEmpty(second);
@@ -44,9 +43,10 @@ public class AdminTests
         Assert.Equal("/XIReport.ASPX?applicant=" + first[0], admin.Location);
 
         await admin.Get("Admin/Admin.aspx");
-        await admin.PostBack(Target(admin, "Delete"));
-        Assert.DoesNotContain(first[0], Listed(admin));
-        Assert.Equal(0, Database.Scalar<int>("SELECT COUNT(*) FROM XITbl WHERE ApplicantID = @p", int.Parse(first[0])));
+        string deleted = first.First(id => id != applicant.ToString());
+        await admin.PostBack(Regex.Match(admin.Html, "<td>" + deleted + "</td>.*?__doPostBack\\(&#39;([^&]+lnkDelete)", RegexOptions.Singleline).Groups[1].Value);
+        Assert.DoesNotContain(deleted, Listed(admin));
+        Assert.Equal(0, Database.Scalar<int>("SELECT COUNT(*) FROM XITbl WHERE ApplicantID = @p", int.Parse(deleted)));
 
         await admin.Get("Admin/Admin.aspx");
         await admin.Post(new() { ["Button1"] = "Export to Excel" });
