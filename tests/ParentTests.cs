@@ -49,14 +49,14 @@ public class ParentTests
         form["ddlOptionalSubject"] = Regex.Match(browser.Html, "<option value=\"(\\d+)\">Mathematics</option>").Groups[1].Value;
         await parent.Save(form, Parent.Uploads());
         Assert.Contains("<div class=\"checkout\">", browser.Html);
-        Assert.Equal("English,Physics,Chemistry,Biology,Mathematics", Database.Scalar<string>("SELECT Subjects FROM XITbl JOIN ParentTbl ON ID = ParentFk WHERE ParentTbl.EmailID = @p", parent.Email));
-        string saved = Database.Scalar<string>("SELECT Doc7th FROM XITbl JOIN ParentTbl ON ID = ParentFk WHERE ParentTbl.EmailID = @p", parent.Email);
+        Assert.Equal("English,Physics,Chemistry,Biology,Mathematics", parent.Saved<string>("Subjects"));
+        string saved = parent.Saved<string>("Doc7th");
         Assert.StartsWith("7th_", saved);
         Assert.Equal("%PDF-1.4 test", (await new Browser().Get("Doc/" + saved)).Html);
 
         await parent.Save(Parent.Form("Asha Rao Again"), Parent.Uploads());
         Assert.Contains("alert('An application has already been saved from this login.')", browser.Html);
-        Assert.Equal(1, Database.Scalar<int>("SELECT COUNT(*) FROM XITbl JOIN ParentTbl ON ID = ParentFk WHERE ParentTbl.EmailID = @p", parent.Email));
+        Assert.Equal(1, parent.Saved<int>("COUNT(*)"));
 
         Assert.Equal("/default.aspx", (await new Browser().Get("OnlineForm.aspx")).Location);
     }
@@ -73,7 +73,7 @@ public class ParentTests
         uploads["fu7th"] = "marks.exe";
         await parent.Save(Parent.Form("Asha Rao"), uploads);
         Assert.DoesNotContain("checkout", parent.Browser.Html);
-        Assert.Equal(0, Database.Scalar<int>("SELECT COUNT(*) FROM XITbl JOIN ParentTbl ON ID = ParentFk WHERE ParentTbl.EmailID = @p", parent.Email));
+        Assert.Equal(0, parent.Saved<int>("COUNT(*)"));
     }
 
     [Fact]

@@ -118,8 +118,11 @@ sealed class Parent
         await GetPassword();
         await Login();
         await Save(Form(name), Uploads());
-        return Database.Scalar<int>("SELECT ApplicantID FROM XITbl JOIN ParentTbl ON ParentTbl.ID = XITbl.ParentFk WHERE ParentTbl.EmailID = @p", Email);
+        return Saved<int>("ApplicantID");
     }
+
+    // A value of this parent's saved application, read from the database.
+    public T Saved<T>(string value) => Database.Scalar<T>("SELECT " + value + " FROM XITbl JOIN ParentTbl ON ParentTbl.ID = XITbl.ParentFk WHERE ParentTbl.EmailID = @p", Email);
 
     public string PaymentId => Regex.Match(Browser.Html, "name=\"razorpay_payment_id\" value=\"([^\"]+)\"").Groups[1].Value;
 }
