@@ -31,6 +31,7 @@ events {}
 http {
     access_log off;
     client_max_body_size 20m;
+    client_body_buffer_size 20m;
     client_body_temp_path $DATA/nginx-body;
     server {
         listen 127.0.0.1:$HTTP_PORT;

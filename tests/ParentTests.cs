@@ -47,8 +47,11 @@ public class ParentTests
         var form = Parent.Form("Asha Rao");
         form["txtStream"] = "Science (PCB)";
         form["ddlOptionalSubject"] = Regex.Match(browser.Html, "<option value=\"(\\d+)\">Mathematics</option>").Groups[1].Value;
-        await parent.Save(form, Parent.Uploads());
+        var uploads = Parent.Uploads();
+        uploads["fu"] = "photo.jpg";
+        await parent.Save(form, uploads);
         Assert.Contains("<div class=\"checkout\">", browser.Html);
+        Assert.Equal(Browser.Photograph, await (await new Browser().Get("Application/Doc/" + parent.Saved<string>("PicOne"))).Response.Content.ReadAsByteArrayAsync());
         Assert.Equal("English,Physics,Chemistry,Biology,Mathematics", parent.Saved<string>("Subjects"));
         string saved = parent.Saved<string>("Doc7th");
         Assert.StartsWith("7th_", saved);

@@ -40,8 +40,9 @@ sealed class Browser
             foreach (var value in values) multipart.Add(new StringContent(value.Value), value.Key);
             foreach (var file in files)
             {
-                var part = new ByteArrayContent(file.Value == "" ? Array.Empty<byte>() : "%PDF-1.4 test"u8.ToArray());
-                part.Headers.ContentType = new MediaTypeHeaderValue("application/pdf");
+                bool photograph = file.Value.EndsWith(".jpg");
+                var part = new ByteArrayContent(file.Value == "" ? Array.Empty<byte>() : photograph ? Photograph : "%PDF-1.4 test"u8.ToArray());
+                part.Headers.ContentType = new MediaTypeHeaderValue(photograph ? "image/jpeg" : "application/pdf");
                 part.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + file.Key + "\"", FileName = "\"" + file.Value + "\"" };
                 multipart.Add(part);
             }
@@ -51,6 +52,9 @@ sealed class Browser
         Html = await Response.Content.ReadAsStringAsync();
         return this;
     }
+
+    // What a .jpg file uploads: a photograph's realistic size, more than nginx keeps in memory by default.
+    public static readonly byte[] Photograph = Enumerable.Range(0, 150 * 1024).Select(i => (byte)i).ToArray();
 
     public Task<Browser> PostBack(string target, Dictionary<string, string> fields = null)
         => Post(new Dictionary<string, string>(fields ?? new()) { ["__EVENTTARGET"] = target });
