@@ -82,8 +82,9 @@ public class ParentTests
     [Fact]
     public async Task FeeIsTakenOnlyWhenThePaymentIsCaptured()
     {
+        await new Parent().GetPassword(); // a parent who never applies: this one's id is not their application number
         var parent = new Parent();
-        int applicant = await parent.Apply();
+        int applicant = await parent.Apply("Bina Paid");
         string payment = parent.PaymentId;
         var gateway = new Browser();
         Assert.Equal("/Failed.aspx", (await gateway.Post(new() { ["razorpay_payment_id"] = payment }, url: "TransactionStatus.aspx")).Location);
@@ -101,6 +102,8 @@ public class ParentTests
         Assert.Matches("Transaction ID\\s+order_\\d+", gateway.Text);
 
         Assert.Equal("/XIReport.ASPX?applicant=" + applicant, (await parent.Login()).Location);
+        Assert.Equal("/xireport.aspx?applicant=" + applicant, (await parent.Browser.Get("OnlineForm.aspx")).Location);
+        Assert.Contains("Name BINA PAID", Regex.Replace((await parent.Browser.Get(parent.Browser.Location)).Text, "\\s+", " "));
     }
 
     [Fact]

@@ -47,7 +47,14 @@ namespace CommonXIAdmission
                 }
                 else
                 {
-                    Response.Redirect("~/xireport.aspx?applicant=" + ParentFk.ToString());
+                    using (SqlConnection conn = new SqlConnection(strConnString))
+                    {
+                        SqlCommand cmd = new SqlCommand("SELECT ApplicantID FROM XITbl WHERE ParentFk= @ParentFk", conn);
+                        cmd.Parameters.AddWithValue("@ParentFk", ParentFk);
+                        conn.Open();
+                        ApplicantID = Convert.ToInt32(cmd.ExecuteScalar());
+                    }
+                    Response.Redirect("~/xireport.aspx?applicant=" + ApplicantID.ToString());
                 }
             }
             else

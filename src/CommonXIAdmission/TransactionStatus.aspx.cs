@@ -35,7 +35,7 @@ using Newtonsoft.Json;
                         RazorPayValidateTransaction();
                     }
                 }
-                catch (Exception ex)
+                catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
                 {
                     Label1.Text = ex.Message.ToString();
                 }
