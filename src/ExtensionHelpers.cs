@@ -24,10 +24,10 @@ public static class ExtensionHelpers
     {
 
         JavaScriptSerializer serializer = new JavaScriptSerializer();
-        List<Dictionary<string, object>> Tables = new List<Dictionary<string, object>>();
+        List<List<Dictionary<string, object>>> Tables = new List<List<Dictionary<string, object>>>();
         foreach (DataTable dt in ds.Tables)
         {
-
+            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
             Dictionary<string, object> row = null;
             foreach (DataRow dr in dt.Rows)
             {
@@ -38,8 +38,9 @@ public static class ExtensionHelpers
                     row.Add(col.ColumnName, dr[col]);
                 }
 
-                Tables.Add(row);
+                rows.Add(row);
             }
+            Tables.Add(rows);
         }
         return serializer.Serialize(Tables);
 

@@ -41,6 +41,7 @@ public class AdminTests
         await admin.Get("Admin/Admin.aspx");
         await admin.PostBack(Target(admin, "Print"));
         Assert.Equal("/XIReport.ASPX?applicant=" + first[0], admin.Location);
+        Assert.Contains("Form No. " + first[0], Regex.Replace((await admin.Get(admin.Location)).Text, "\\s+", " "));
 
         await admin.Get("Admin/Admin.aspx");
         string deleted = first.First(id => id != applicant.ToString());

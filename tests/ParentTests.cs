@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,11 +8,13 @@ public class ParentTests
     static readonly HttpClient PaymentService = new HttpClient(new HttpClientHandler { UseProxy = false }) { BaseAddress = new Uri("http://127.0.0.1:5052/") };
 
     [Fact]
-    public async Task GetPasswordSendsAFourCharacterPasswordBySms()
+    public async Task GetPasswordSendsAnEightCharacterPasswordBySmsAndNotInThePage()
     {
         var parent = await new Parent().GetPassword();
         Assert.Contains("Password has been sent on your Mobile Number", parent.Browser.Html);
-        Assert.Matches("^[345679k]{4}$", parent.Password);
+        Assert.Matches("^[345679k]{8}$", parent.Password);
+        string viewState = Regex.Match(parent.Browser.Html, "name=\"__VIEWSTATE\" id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value;
+        Assert.DoesNotContain(parent.Password, Encoding.UTF8.GetString(Convert.FromBase64String(viewState)));
 
         var nobody = new Parent();
         string before = Parent.Outbox;
@@ -43,16 +46,21 @@ public class ParentTests
         await browser.PostBack("txtStream", new() { ["ddlApplicationfor"] = "11", ["txtStream"] = "Science (PCB)" });
         Assert.Matches("<select name=\"ddlSubject\"[^>]*>\\s*<option[^>]*>English</option>\\s*<option[^>]*>Physics</option>\\s*<option[^>]*>Chemistry</option>\\s*<option[^>]*>Biology</option>\\s*</select>", browser.Html);
         Assert.Contains(">Mathematics</option>", Regex.Match(browser.Html, "<select name=\"ddlOptionalSubject\".*?</select>", RegexOptions.Singleline).Value);
+        Assert.DoesNotContain("name=\"txtbusstop\"", browser.Html);
+        await browser.PostBack("ddltransport", new() { ["ddlApplicationfor"] = "11", ["txtStream"] = "Science (PCB)", ["ddltransport"] = "Yes" });
+        Assert.Contains("name=\"txtbusstop\"", browser.Html);
 
         var form = Parent.Form("Asha Rao");
         form["txtStream"] = "Science (PCB)";
         form["ddlOptionalSubject"] = Regex.Match(browser.Html, "<option value=\"(\\d+)\">Mathematics</option>").Groups[1].Value;
+        form["txtEnglishObt"] = "78.5";
         var uploads = Parent.Uploads();
         uploads["fu"] = "photo.jpg";
         await parent.Save(form, uploads);
         Assert.Contains("<div class=\"checkout\">", browser.Html);
         Assert.Equal(Browser.Photograph, await (await new Browser().Get("Application/Doc/" + parent.Saved<string>("PicOne"))).Response.Content.ReadAsByteArrayAsync());
         Assert.Equal("English,Physics,Chemistry,Biology,Mathematics", parent.Saved<string>("Subjects"));
+        Assert.Equal(78.5m, parent.Saved<decimal>("EngMarks"));
         string saved = parent.Saved<string>("Doc7th");
         Assert.StartsWith("7th_", saved);
         Assert.Equal("%PDF-1.4 test", (await new Browser().Get("Doc/" + saved)).Html);
@@ -97,9 +105,9 @@ public class ParentTests
         (await PaymentService.PostAsync("payments/" + parent.PaymentId + "/capture", null)).EnsureSuccessStatusCode();
         await gateway.Post(new() { ["razorpay_payment_id"] = parent.PaymentId }, url: "TransactionStatus.aspx");
         Assert.Equal("/XIReport.aspx?applicant=" + applicant, gateway.Location);
-        await gateway.Get(gateway.Location);
-        Assert.Matches("Payment Status\\s+True", gateway.Text);
-        Assert.Matches("Transaction ID\\s+order_\\d+", gateway.Text);
+        var report = await parent.Browser.Get(gateway.Location);
+        Assert.Matches("Payment Status\\s+True", report.Text);
+        Assert.Matches("Transaction ID\\s+order_\\d+", report.Text);
 
         Assert.Equal("/XIReport.ASPX?applicant=" + applicant, (await parent.Login()).Location);
         Assert.Equal("/xireport.aspx?applicant=" + applicant, (await parent.Browser.Get("OnlineForm.aspx")).Location);
@@ -119,7 +127,8 @@ public class ParentTests
     {
         var parent = new Parent();
         int applicant = await parent.Apply("Asha Rao");
-        var report = await new Browser().Get("xireport.aspx?applicant=" + applicant);
+        Assert.Equal("/default.aspx", (await new Browser().Get("xireport.aspx?applicant=" + applicant)).Location);
+        var report = await parent.Browser.Get("xireport.aspx?applicant=" + applicant);
         string text = Regex.Replace(report.Text, "\\s+", " ");
         foreach (var shown in new[] { "Form No. " + applicant, "Registration for Class 11", "Stream COMMERCE", "Name ASHA RAO", "Date of Birth 03/02/2009",
             "Father's Name RAVI RAO", "Mother's Occupation BUSINESS", "Annual Income 600000", "Present Address 14 LAKE ROAD", "Category OBC", "Payment Status False" })
@@ -130,20 +139,22 @@ public class ParentTests
     [Fact]
     public async Task SuccessPageNamesTheApplicant()
     {
-        int applicant = await new Parent().Apply("Kiran Das");
-        var page = await new Browser().Get("XISuccess.aspx?applicant=" + applicant);
+        var parent = new Parent();
+        int applicant = await parent.Apply("Kiran Das");
+        Assert.Contains("No Record Found!", (await new Browser().Get("XISuccess.aspx?applicant=" + applicant)).Html);
+        var page = await parent.Browser.Get("XISuccess.aspx?applicant=" + applicant);
         Assert.Contains("Kiran Das", page.Html);
         Assert.Contains("Print Form", page.Html);
         Assert.Equal("/XIReport.aspx?applicant=" + applicant, (await page.Post(new() { ["btnPrint"] = "Print Form" })).Location);
-        Assert.Contains("No Record Found!", (await new Browser().Get("XISuccess.aspx?applicant=999999")).Html);
+        Assert.Contains("No Record Found!", (await page.Get("XISuccess.aspx?applicant=999999")).Html);
     }
 
     [Fact]
-    public async Task SuccessMarksTheSessionsApplicationSubmitted()
+    public async Task SuccessWithoutAPaymentLeavesTheApplicationUnpaid()
     {
         var parent = new Parent();
         int applicant = await parent.Apply();
-        Assert.Equal("/XIReport.ASPX?applicant=" + applicant, (await parent.Browser.Get("Success.aspx")).Location);
-        Assert.Equal(1, Database.Scalar<int>("SELECT IsSubmit FROM XITbl WHERE ApplicantID = @p", applicant));
+        Assert.Equal("/Failed.aspx", (await parent.Browser.Get("Success.aspx")).Location);
+        Assert.Equal(0, Database.Scalar<int>("SELECT IsSubmit FROM XITbl WHERE ApplicantID = @p", applicant));
     }
 }

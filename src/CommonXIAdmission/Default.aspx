@@ -13,7 +13,7 @@
                 <asp:RegularExpressionValidator ID="RegularExpressionValidator6" runat="server" ControlToValidate="txtnewUserName" ValidationGroup="p1" ValidationExpression="\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*" ErrorMessage="Invalid Email ID" Display="Dynamic" /></p>
             <asp:Button ID="btnLogin" runat="server" Text="Get Password" ValidationGroup="p1" OnClick="btnLogin_Click" />
             <asp:Label ID="lblerror" runat="server" Visible="false" />
-            <asp:Label ID="lblnumber" runat="server" Visible="false" />
+            <asp:Label ID="lblnumber" runat="server" Visible="false" EnableViewState="false" />
         </fieldset>
         <fieldset>
             <legend>Login</legend>

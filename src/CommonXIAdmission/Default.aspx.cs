@@ -28,7 +28,7 @@ namespace CommonXIAdmission
         }
         public void SendNotification(string EMAIL, string mobileno)
         {
-            string p = generatePassword(4);
+            string p = generatePassword(8);
             lblnumber.Text = p;
             send(mobileno, "SCHSMS", "Dear Parent," + p + " is the password for login in online registration form session 2024-25. Model School");
         }

@@ -22,25 +22,27 @@ namespace CommonXIAdmission
 
         protected void btnlogin_Click(object sender, EventArgs e)
         {
-            SqlConnection conn = new SqlConnection(ctr);
-            conn.Open();         
-
-            SqlCommand cmd = new SqlCommand("SELECT * FROM MIRMUserSection WHERE USERID=@UserId AND PASSWORD =@Password AND USERTYPE=1", conn);
-            cmd.Parameters.AddWithValue("@UserId", txtusername.Text);
-            cmd.Parameters.AddWithValue("@Password", txtpassword.Text);
-            SqlDataAdapter da = new SqlDataAdapter(cmd);
-
-            DataTable dt = new DataTable();
-            da.Fill(dt);
-
-            if (dt.Rows.Count > 0)
+            using (SqlConnection conn = new SqlConnection(ctr))
             {
-                Session["UserName"] = txtusername.Text;
-                Response.Redirect("~/Admin/Admin.aspx",true);
-            }
-            else
-            {
-                Response.Write("<script>alert('Please enter valid Username and Password')</script>");
+                conn.Open();         
+
+                SqlCommand cmd = new SqlCommand("SELECT * FROM MIRMUserSection WHERE USERID=@UserId AND PASSWORD =@Password AND USERTYPE=1", conn);
+                cmd.Parameters.AddWithValue("@UserId", txtusername.Text);
+                cmd.Parameters.AddWithValue("@Password", txtpassword.Text);
+                SqlDataAdapter da = new SqlDataAdapter(cmd);
+
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+
+                if (dt.Rows.Count > 0)
+                {
+                    Session["UserName"] = txtusername.Text;
+                    Response.Redirect("~/Admin/Admin.aspx",true);
+                }
+                else
+                {
+                    Response.Write("<script>alert('Please enter valid Username and Password')</script>");
+                }
             }
 
 

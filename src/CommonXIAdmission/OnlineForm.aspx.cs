@@ -162,7 +162,7 @@ namespace CommonXIAdmission
                     string Name = txtApplicantName.Text.Trim();
                     string Stream = txtStream.SelectedValue;
                     string Elective_subject = subjectNames;
-                    DateTime DateOfBirth = DateTime.ParseExact(txtDOB.Text, "dd/MM/yyyy", CultureInfo.CurrentCulture);
+                    DateTime DateOfBirth = DateTime.ParseExact(txtDOB.Text, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                     string DateOfBirthWords = txtdobinwords.Text.Trim();
                     string Nationality = txtNationality.Text.Trim();
                     string AadharNo = txtaadharNo.Text.Trim();
@@ -217,12 +217,12 @@ namespace CommonXIAdmission
                     string AlumniRelationship = txtrelationwithchild.Text.Trim();
                     string PreGrade = ddlPerGarde.SelectedValue;
 
-                    decimal? TotalEnglishObtained = 0;
-                    decimal? TotalScienceObtained = 0;
-                    decimal? TotalMathObtained = 0;
-                    decimal? TotalHindiObtained = 0;
-                    decimal? SSTObtained = 0;
-                    decimal? TotalObtained = 0;
+                    decimal? TotalEnglishObtained = decimal.TryParse(txtEnglishObt.Text, out decimal english) ? english : 0;
+                    decimal? TotalScienceObtained = decimal.TryParse(txtScienceObt.Text, out decimal science) ? science : 0;
+                    decimal? TotalMathObtained = decimal.TryParse(txtMathObt.Text, out decimal maths) ? maths : 0;
+                    decimal? TotalHindiObtained = decimal.TryParse(txtHindiObt.Text, out decimal hindi) ? hindi : 0;
+                    decimal? SSTObtained = decimal.TryParse(txtSSTObt.Text, out decimal sst) ? sst : 0;
+                    decimal? TotalObtained = decimal.TryParse(txtPercentage.Text, out decimal percentage) ? percentage : 0;
 
                     DataTable dt = XIBIZ.XIStudentDetail.XIRegistration(ParentFK1, ApplicationFor, Name, Stream, Elective_subject, DateOfBirth, DateOfBirthWords, Nationality, AadharNo, Religion, Gender, Language, Category, BloodGroup, IsSchooltransportused, BusStoppoint, URBAN, IsAnyemployesofSAIL, PermanentAddress, MobileNo, EmailId, CorrespondingAddress, IsSingleparent, FatherName, MotherName, FatherEducationQualification, MotherEducationQualifiation, FatherOccupation, MotherOccupation, FatherOrganisation, MotherOrganisation, FatherDesignation, MotherDesignation, FatherOfficeAddress, MotherOfficeAddress, FatherOfficePhone, MotherOfficePhone, FatherAadhaarNo, MotherAadhaarNo, FatherEmail, MotherEmail, AnnualIncome, RawFileName, LastSchoolAddress, BoardName, AffiliationNumber, BoardRollNumber, IsSiblingstudyingwith, AdmissionNumber, SiblingName, Present_Class, Section, PassingYear, AnyoneofSGPLAlumni, Alumininame, AlumniphoneNumber, AlumniyearOfPass, AlumniRelationship, PreGrade, TotalEnglishObtained, TotalScienceObtained, TotalMathObtained, TotalHindiObtained, SSTObtained, TotalObtained, txtmaxGrade.Text, txtmarkobGrade.Text, txtPerGrade.Text, txtExamMedium.Text, AdmsnFatherDocument, AdmsnMotherDocument, AdmsnGuardianDocument, AdmsnApplicantDocument, marksheet, fu1stDoc, fu2ndDoc, fu3rdDoc, fu4thDoc, fu5thDoc, fu6thDoc, fu7thDoc, fu8thDoc, fu9thDoc, fu10thDoc, true, false).Tables[0];
                     if (dt.Rows.Count > 0)
@@ -391,8 +391,8 @@ namespace CommonXIAdmission
         {
             if (ddltransport.SelectedValue == "Yes")
             {
-                pnlhidebusStop.Visible = false;
-                RequiredFieldValidator47.Visible = false;
+                pnlhidebusStop.Visible = true;
+                RequiredFieldValidator47.Visible = true;
             }
             else
             {

@@ -15,6 +15,10 @@ namespace CommonXIAdmission
             int ApplicationId = Convert.ToInt32(Session["ApplicantID"]);
             globalid = ApplicationId;
             string txn_id = Convert.ToString(Session["Atom_txn_Id"]);
+            if (string.IsNullOrEmpty(txn_id))
+            {
+                Response.Redirect("/Failed.aspx");
+            }
             using (SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["LocalSqlServer"].ConnectionString))
             {
                 using (SqlCommand cmd = new SqlCommand("UPDATE XITbl SET IsSubmit= 1, TransactionId= @TransactionId WHERE ApplicantID= @ApplicantID", con))

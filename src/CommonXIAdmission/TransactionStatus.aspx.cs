@@ -248,30 +248,33 @@ using Newtonsoft.Json;
             MailAddress sendto = new MailAddress(TxtEmail);
             MailAddress sendtocc = new MailAddress("admissions-copy@school.example");
 
-            MailMessage mMailMessage = new MailMessage(Mailfrom, sendto);
-            mMailMessage.Bcc.Add(sendtocc);
-            mMailMessage.Subject = "ONLINE Application form of Registration for Admission  in NORTHFIELD ACADEMY for  session  2024-25";
-            mMailMessage.IsBodyHtml = true;
+            using (MailMessage mMailMessage = new MailMessage(Mailfrom, sendto))
+            {
+                mMailMessage.Bcc.Add(sendtocc);
+                mMailMessage.Subject = "ONLINE Application form of Registration for Admission  in NORTHFIELD ACADEMY for  session  2024-25";
+                mMailMessage.IsBodyHtml = true;
 
-            mMailMessage.Body = "Dear Candidate,<br/> <br/> Your Online Application has been submitted successfully. Following are the details:<br/>" +
-          " <br/>  Your Registration No. is: </b>" + ApplicationNo.ToString() + ".<br />" +
-          "<br/><b>Reprint Your Form:  </b>http://admission.school.example/XIReport.ASPX?applicant=" + ApplicationNo.ToString() +
-          "<br/> <b>Please keep the provisional registration number safely.";
+                mMailMessage.Body = "Dear Candidate,<br/> <br/> Your Online Application has been submitted successfully. Following are the details:<br/>" +
+              " <br/>  Your Registration No. is: </b>" + ApplicationNo.ToString() + ".<br />" +
+              "<br/><b>Reprint Your Form:  </b>http://admission.school.example/XIReport.ASPX?applicant=" + ApplicationNo.ToString() +
+              "<br/> <b>Please keep the provisional registration number safely.";
 
-            mMailMessage.Priority = MailPriority.High;
+                mMailMessage.Priority = MailPriority.High;
 
-            NetworkCredential netCred = new NetworkCredential("admissions-copy@school.example", "SMTP_PASSWORD");
+                NetworkCredential netCred = new NetworkCredential("admissions-copy@school.example", "SMTP_PASSWORD");
 
-            SmtpClient smtpobj = new SmtpClient();
-            smtpobj.UseDefaultCredentials = false;
-            smtpobj.Credentials = netCred;
-            smtpobj.Host = "em1.pwh-r1.com";
-            smtpobj.Port = 25;
-            smtpobj.Host = "relay-hosting.secureserver.net";
-            smtpobj.DeliveryMethod = SmtpDeliveryMethod.Network;
-            smtpobj.EnableSsl = false;
-            smtpobj.Send(mMailMessage);
-            mMailMessage = null;
+                using (SmtpClient smtpobj = new SmtpClient())
+                {
+                    smtpobj.UseDefaultCredentials = false;
+                    smtpobj.Credentials = netCred;
+                    smtpobj.Host = "em1.pwh-r1.com";
+                    smtpobj.Port = 25;
+                    smtpobj.Host = "relay-hosting.secureserver.net";
+                    smtpobj.DeliveryMethod = SmtpDeliveryMethod.Network;
+                    smtpobj.EnableSsl = false;
+                    smtpobj.Send(mMailMessage);
+                }
+            }
         }
 
     }

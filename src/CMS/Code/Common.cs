@@ -98,26 +98,30 @@ namespace CMS.Code
             string functionReturnValue = "";
             try
             {
-                var message = new MailMessage();
-                message.IsBodyHtml = true;
-                message.From = new MailAddress("no-reply@college.example");
-                message.To.Add(new MailAddress(to, Title));
-                message.Bcc.Add(new MailAddress("admin@mail.example", Title));
-                message.Subject = subject;
-                message.Body = body;
-                message.IsBodyHtml = true;
-                message.Priority = MailPriority.High;
+                using (var message = new MailMessage())
+                {
+                    message.IsBodyHtml = true;
+                    message.From = new MailAddress("no-reply@college.example");
+                    message.To.Add(new MailAddress(to, Title));
+                    message.Bcc.Add(new MailAddress("admin@mail.example", Title));
+                    message.Subject = subject;
+                    message.Body = body;
+                    message.IsBodyHtml = true;
+                    message.Priority = MailPriority.High;
 
 
-                SmtpClient smtpclient = new SmtpClient();
-                smtpclient.Host = "relay-hosting.secureserver.net";
-                smtpclient.Port = 25;
-                NetworkCredential networkCredential = new NetworkCredential("YOUR_SMTP_USER", "YOUR_SMTP_PASSWORD");
-                smtpclient.EnableSsl = false;
-                smtpclient.UseDefaultCredentials = false;
-                smtpclient.Credentials = networkCredential;
-                smtpclient.Send((MailMessage)message);
-                functionReturnValue = "Message Successfully Send!";
+                    using (SmtpClient smtpclient = new SmtpClient())
+                    {
+                        smtpclient.Host = "relay-hosting.secureserver.net";
+                        smtpclient.Port = 25;
+                        NetworkCredential networkCredential = new NetworkCredential("YOUR_SMTP_USER", "YOUR_SMTP_PASSWORD");
+                        smtpclient.EnableSsl = false;
+                        smtpclient.UseDefaultCredentials = false;
+                        smtpclient.Credentials = networkCredential;
+                        smtpclient.Send((MailMessage)message);
+                    }
+                    functionReturnValue = "Message Successfully Send!";
+                }
             }
             catch (Exception ex)
             {

@@ -25,6 +25,10 @@ namespace CommonXIAdmission.Application
 
             if (dt.Rows.Count > 0)
             {
+                if (Session["UserName"] == null && Convert.ToString(Session["id"]) != dt.Rows[0]["ParentFk"].ToString())
+                {
+                    Response.Redirect("~/default.aspx");
+                }
                 this.lblFormNo.Text = dt.Rows[0]["ApplicantID"].ToString();
                 this.lblregistrationForClass.Text = dt.Rows[0]["Applicationfor"].ToString();
 				this.lblStream.Text = dt.Rows[0]["Stream"].ToString().ToUpper();

@@ -35,7 +35,7 @@ namespace CommonXIAdmission.Application
             if (int.TryParse(ApplicationID.ToString(), out id))
             {
                 DataTable dt = XIStudentDetail.GetXIRegistration(id).Tables[0];
-                if (dt.Rows.Count > 0)
+                if (dt.Rows.Count > 0 && (Session["UserName"] != null || Convert.ToString(Session["id"]) == dt.Rows[0]["ParentFk"].ToString()))
                 {
                     this.lblName.Text = dt.Rows[0]["Name"].ToString();
                     this.lblfatherMother.Text = "Father Name :" + dt.Rows[0]["FatherName"].ToString() + " Mother Name: " + dt.Rows[0]["MotherName"].ToString();
